@@ -365,8 +365,8 @@ namespace Garderio.PrinterSDK
                 if (strData == null)
                 {
                     strNewData = strItem;
-                    if(bMonitor) strNewData += "=1";
-                    else strNewData += "=0";
+                    if(bMonitor) strNewData += "=1;";
+                    else strNewData += "=0;";
                 }
                 else
                 {
@@ -376,8 +376,8 @@ namespace Garderio.PrinterSDK
                     if (strNewData.Contains(strItem) == false)
                     {
                         strNewData += strItem;
-                        if (bMonitor) strNewData += "=1";
-                        else strNewData += "=0";
+                        if (bMonitor) strNewData += "=1;";
+                        else strNewData += "=0;";
                     }
                     else 
                     {
