@@ -220,7 +220,7 @@ static uint16_t *make_bstr(const char *pText)
     return (uint16_t *)(pBstr + 4);
 }
 
-/* ---- winspool.drv ---- */
+/* ---- stand-in for winspool.drv ---- */
 
 int OpenPrinter(const char *pPrinterName, void **phPrinter, void *pDefault)
 {
@@ -477,7 +477,7 @@ uint32_t FreeBidiResponseContainer(BIDI_RESPONSE_CONTAINER *pData)
     return 0;
 }
 
-/* ---- the driver's configuration library ---- */
+/* ---- stand-in for the printer driver's configuration library ---- */
 
 /* Sets the Ribbon attribute of the DEVICE element in the XML of the private part to the Type label
  * of the printer's RibbonInfo. */
@@ -549,7 +549,7 @@ int32_t FSDKDriverInterface(const uint16_t *function, uint16_t **pbstrReturn, co
     return iResult;
 }
 
-/* ---- kernel32.dll ---- */
+/* ---- stand-in for the few kernel32.dll calls the SDK makes ---- */
 
 /* The memory the SDK hands these is fixed, so locking gives the block itself. */
 void *GlobalLock(void *hMem)
