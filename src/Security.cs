@@ -65,7 +65,7 @@ namespace Garderio.PrinterSDK
                     nullSerialNumber = Convert.ToUInt64(sSerialNumber);
                     nSerialNumber = (int)nullSerialNumber;
                 }
-                catch (ArgumentException)
+                catch (FormatException)
                 {
                     nSerialNumber = 0;
                 }

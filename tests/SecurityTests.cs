@@ -34,6 +34,19 @@ namespace Garderio.PrinterSDK.Tests
         }
 
         [Fact]
+        public void SecurityIdOfAnUnreadableSerialNumberFallsBackToZero()
+        {
+            m_printer.Delete("SerialNumber");
+            Security security = new Security(m_printer.Name);
+            string strId = security.EncodeSecurityID();
+            string strSerial, strDealer;
+            DateTime timeEncoded;
+            security.DecodeSecurityID(strId, out strSerial, out timeEncoded, out strDealer);
+            Assert.Equal(8, strId.Length);
+            Assert.EndsWith("0", strSerial);
+        }
+
+        [Fact]
         public void SecurityIdDecodes()
         {
             string strSerial, strDealer;
