@@ -235,7 +235,7 @@ namespace Garderio.PrinterSDK
             if ((configFile = GetConfigFile()) == null)
             { success = false; }
 
-            else if ((m_hinstLib = LoadLibrary(configFile)) == IntPtr.Zero)
+            else if (m_hinstLib == IntPtr.Zero && (m_hinstLib = LoadLibrary(configFile)) == IntPtr.Zero)
             {
                 // GetLastError is called right after the failed LoadLibrary, before any other API
                 // call can overwrite the thread's last error. Its result is not kept here.
@@ -306,6 +306,10 @@ namespace Garderio.PrinterSDK
                 // Unlocking and closing happen on both outcomes, so a failed ribbon selection
                 // still releases the printer handle.
                 GlobalUnlock(x1);
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(x1);
+                Marshal.FreeBSTR(functionName);
+                Marshal.FreeBSTR(bstrPrinterName);
+                Marshal.FreeBSTR(pbstrReturn);
                 PrinterHelper.ClosePrinterHandle(hPrinter);
 
             }
@@ -340,9 +344,10 @@ namespace Garderio.PrinterSDK
                 // FileMode.Create truncates an existing file, so earlier contents are replaced
                 // rather than appended to.
                 System.IO.FileStream scriptFile = new System.IO.FileStream(strFileName, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-                System.IO.StreamWriter swriter = new System.IO.StreamWriter(scriptFile);
-                swriter.Write(xmlData);
-                swriter.Close();
+                using (System.IO.StreamWriter swriter = new System.IO.StreamWriter(scriptFile))
+                {
+                    swriter.Write(xmlData);
+                }
             }
 
             return success;
@@ -389,6 +394,12 @@ namespace Garderio.PrinterSDK
                 // The output is read back even when ret is non-zero, so the caller may receive
                 // text together with a false result.
                 pbstrXML = Marshal.PtrToStringBSTR(pbstrXMLLocal);
+                // As with any in/out BSTR, the driver frees the string it replaces, so only the one it
+                // returns is freed here.
+                Marshal.FreeBSTR(pbstrXMLLocal);
+                Marshal.FreeBSTR(functionName);
+                Marshal.FreeBSTR(bstrPrinterName);
+                Marshal.FreeBSTR(pbstrReturn);
             }
             else
             {
@@ -450,6 +461,10 @@ namespace Garderio.PrinterSDK
                 // The handle is unlocked before the result is checked, so the pointer is released
                 // on both outcomes.
                 GlobalUnlock(hDevmode);
+                Marshal.FreeBSTR(pbstrXML);
+                Marshal.FreeBSTR(functionName);
+                Marshal.FreeBSTR(bstrPrinterName);
+                Marshal.FreeBSTR(pbstrReturn);
                 if (ret != 0)
                 {
                     success = false;
@@ -502,12 +517,12 @@ namespace Garderio.PrinterSDK
             {
                 DRIVER_INFO_2 driverInfo = new DRIVER_INFO_2();
                 // PtrToStructure copies the pointed-to strings into managed strings. That is why
-                // configFile stays valid after the buffer is freed two lines below.
+                // configFile stays valid after the buffer is freed below.
                 driverInfo = (DRIVER_INFO_2)System.Runtime.InteropServices.Marshal.PtrToStructure(pMyBuffer, typeof(DRIVER_INFO_2));
                 int x = driverInfo.pConfigFile.Length;
                 configFile = driverInfo.pConfigFile;
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(pMyBuffer);
             }
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(pMyBuffer);
             PrinterHelper.ClosePrinterHandle(hPrinter);
 
             return configFile;

@@ -652,8 +652,10 @@ namespace Garderio.PrinterSDK
 				{
 					if (m_writeTrack[i].text != null)
 					{
-						e.Graphics.DrawString( m_writeTrack[i].text,    new Font("Ariel", 1),  
+						Font magFont = new Font("Ariel", 1);
+						e.Graphics.DrawString( m_writeTrack[i].text,    magFont,  
               			Brushes.Black, 0, 0);
+						magFont.Dispose();
 					}
 				}
 			}
@@ -675,8 +677,10 @@ namespace Garderio.PrinterSDK
 						}
 						catch 
 						{
-							e.Graphics.DrawString( "File Not Found",   new Font("Ariel", 10),  
+							Font notFoundFont = new Font("Ariel", 10);
+							e.Graphics.DrawString( "File Not Found",   notFoundFont,  
               				Brushes.Black,	printJobImageElement.x, printJobImageElement.y);
+							notFoundFont.Dispose();
 						}
 					}
 				}
@@ -704,6 +708,8 @@ namespace Garderio.PrinterSDK
             	 			printBrush, 
             	 			printJobTextElement.x, 
             	 			printJobTextElement.y);
+						printFont.Dispose();
+						printBrush.Dispose();
 					}
 				}
 			}
@@ -793,6 +799,11 @@ namespace Garderio.PrinterSDK
 		/// </summary>
 		protected virtual void DisposeManagedObjects()
 		{
+			// Images loaded for the job hold GDI handles and, for files, a lock on the file.
+			foreach (PrintJobImageElement printJobImageElement in m_printJobImageElements)
+			{
+				if (printJobImageElement.pPicture != null) printJobImageElement.pPicture.Dispose();
+			}
 		}
 		#endregion
 	}

@@ -60,9 +60,9 @@ namespace Garderio.PrinterSDK
             // Waits a fixed five seconds before polling begins, so a reset lasts at least that
             // long.
             Thread.Sleep(5000);
-            WaitForCommunicating(200);
-            // The polled activity is discarded, so this returns true once both waits end.
-            success = true;
+            // A printer that is still unknown when polling times out never came back, so the
+            // reset is reported as failed.
+            success = WaitForCommunicating(200) != CurrentActivity.CurrentActivityUnknown;
             return success;
         }
 
