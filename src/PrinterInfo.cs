@@ -147,14 +147,13 @@ namespace Garderio.PrinterSDK
         /// <param name="bEnable"></param>
         public void EnableKioskMode(bool bEnable)
         {
-            byte[] byteWrite=null;
             if(bEnable)
             {
-                byteWrite = this.SendAPDU(4, 7, 15, 1, 0, null);
+                this.SendAPDU(4, 7, 15, 1, 0, null);
             }
             else
             {
-                byteWrite = this.SendAPDU(4, 7, 15, 0, 0, null);
+                this.SendAPDU(4, 7, 15, 0, 0, null);
             }
         }
         /// <summary>
@@ -582,11 +581,7 @@ namespace Garderio.PrinterSDK
         {
             string strKey = "SimulateButtonPress";
             strKey = strKey + "/" + ((int)button).ToString();
-            string strValue = PrinterHelper.GetPrinterData(this.m_printerName, strKey, true, true);
-            if (strValue != null)
-            {
-                int len=strValue.Length;	// trash for debugging
-            }
+            PrinterHelper.GetPrinterData(this.m_printerName, strKey, true, true);
         }
 
         /// <summary>
@@ -656,7 +651,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {   
-                String strData = PrinterHelper.GetPrinterData(this.m_printerName, "CardCount", true, true); ;
+                String strData = PrinterHelper.GetPrinterData(this.m_printerName, "CardCount", true, true);
                 Int32 value;
                 if(strData == null || strData.Length == 0) value=0;
                 else
@@ -682,10 +677,6 @@ namespace Garderio.PrinterSDK
             get
             {
                 String strData = PrinterHelper.GetPrinterData(base.m_printerName, "CurrentSettings", true, true);
-                if(strData != null)
-                {
-                    int len=strData.Length;	// trash for debugging
-                }
                 return strData;
             }
             set
@@ -705,10 +696,6 @@ namespace Garderio.PrinterSDK
             get
             {
                 String strData = PrinterHelper.GetPrinterData(base.m_printerName, "DefaultSettings", true, true);
-                if(strData != null)
-                {
-                    int len=strData.Length;	// trash for debugging
-                }
                 return strData;
             }
         }
@@ -1023,11 +1010,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                String strData = PrinterHelper.GetPrinterData(this.m_printerName, "LCDInfo", true, true); ;
-                if(strData != null)
-                {
-                    int len=strData.Length;	// trash for debugging
-                }
+                String strData = PrinterHelper.GetPrinterData(this.m_printerName, "LCDInfo", true, true);
                 return strData;
             }
         }
@@ -1127,11 +1110,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                String strData = PrinterHelper.GetPrinterData(this.m_printerName, "SensorStatus", true, true); ;
-                if(strData != null)
-                {
-                    int len=strData.Length; // trash for debugging
-                }
+                String strData = PrinterHelper.GetPrinterData(this.m_printerName, "SensorStatus", true, true);
                 return strData;
             }
         }

@@ -22,7 +22,7 @@ namespace Garderio.PrinterSDK
         {
             bool bSuccess = true;
 
-            string sPrinterSecurity = PrinterHelper.GetPrinterData(this.m_printerName, "EnableOemSupplies", true, true);
+            PrinterHelper.GetPrinterData(this.m_printerName, "EnableOemSupplies", true, true);
 
             // Wait for a few seconds to make sure the monitor had a chance to enable and that it will be correctly picked up.
             Thread.Sleep(4000);
