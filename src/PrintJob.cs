@@ -523,7 +523,7 @@ namespace Garderio.PrinterSDK
 			// GetHdevmode returns a global memory handle that the caller owns. It is locked here
 			// to get a pointer that PrinterInfo can read and write in place.
 			IntPtr hDevmode = pd.PrinterSettings.GetHdevmode();
-			IntPtr pDevmode = (IntPtr)GlobalLock(hDevmode);
+			IntPtr pDevmode = GlobalLock(hDevmode);
 			if(xmlFileName != null)
 			{
 				m_printerInfo.XMLToDevmode(xmlFileName, pDevmode);
@@ -609,7 +609,7 @@ namespace Garderio.PrinterSDK
 			GlobalFree(hDevmode);
 
 			pd.DefaultPageSettings.Margins = new System.Drawing.Printing.Margins(0, 0, 0, 0);
-			pd.PrinterSettings.Copies = (short)1; // (only print one side of one page)
+			pd.PrinterSettings.Copies = 1; // (only print one side of one page)
 
 			//Execute the print document (this will cause the PrintPage event execute as well).
 			pd.PrintController = standardPrintCtrl;

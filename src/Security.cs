@@ -253,7 +253,7 @@ namespace Garderio.PrinterSDK
             set
             {
                 byte[] encodedBytes = Encoding.Unicode.GetBytes(value);
-                PrinterHelper.SetPrinterData(this.m_printerName, (string)DorsaliaData.OEMMON_REG_CONFIG_FILE, (byte[])encodedBytes);
+                PrinterHelper.SetPrinterData(this.m_printerName, DorsaliaData.OEMMON_REG_CONFIG_FILE, encodedBytes);
             }
         }
 
