@@ -515,10 +515,9 @@ namespace Garderio.PrinterSDK
             // GetPrinterDriver returns non-zero on success. Only then is the buffer parsed.
             if (ret != 0)
             {
-                DRIVER_INFO_2 driverInfo = new DRIVER_INFO_2();
                 // PtrToStructure copies the pointed-to strings into managed strings. That is why
                 // configFile stays valid after the buffer is freed below.
-                driverInfo = (DRIVER_INFO_2)System.Runtime.InteropServices.Marshal.PtrToStructure(pMyBuffer, typeof(DRIVER_INFO_2));
+                DRIVER_INFO_2 driverInfo = (DRIVER_INFO_2)System.Runtime.InteropServices.Marshal.PtrToStructure(pMyBuffer, typeof(DRIVER_INFO_2));
                 int x = driverInfo.pConfigFile.Length;
                 configFile = driverInfo.pConfigFile;
             }

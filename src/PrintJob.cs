@@ -372,8 +372,7 @@ namespace Garderio.PrinterSDK
 		{
 			// The job is first given the feed timeout to start printing. The ready wait runs only
 			// if that first wait did not end on an exception, and the last state seen is returned.
-			CurrentActivity rc = CurrentActivity.CurrentActivityReady;
-			rc = WaitForPrintingOrException(m_feedTimeout);
+			CurrentActivity rc = WaitForPrintingOrException(m_feedTimeout);
 
 			if (rc != CurrentActivity.CurrentActivityException)
 			{

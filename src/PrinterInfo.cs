@@ -777,8 +777,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {   
-                String firmwareVer=null;
-                firmwareVer = PrinterHelper.GetPrinterData(m_printerName, "VersionInfo", true, true);
+                String firmwareVer = PrinterHelper.GetPrinterData(m_printerName, "VersionInfo", true, true);
                 if (firmwareVer!=null)
                 {
                     if (firmwareVer.Contains("Firmware"))
@@ -807,9 +806,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {   
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eFlipperTable, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eFlipperTable, true);
             }
         }
         /// <summary>
@@ -819,8 +816,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eLaminator, true);
+                bool bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eLaminator, true);
                 if (bCapability == false)
                 {
                     // check for dual
@@ -836,9 +832,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eMagneticEncoder, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eMagneticEncoder, true);
             }
         }
 
@@ -849,9 +843,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eDualInputHopper, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eDualInputHopper, true);
             }
         }
         /// <summary>
@@ -861,9 +853,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eInputOutputHopper, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eInputOutputHopper, true);
             }
         }
         /// <summary>
@@ -873,9 +863,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eDockingStation, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eDockingStation, true);
             }
         }
         /// <summary>
@@ -885,9 +873,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eSmartCardEncoder, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eSmartCardEncoder, true);
             }
         }
 
@@ -898,9 +884,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eMifareEncoder, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eMifareEncoder, true);
             }
         }
         /// <summary>
@@ -910,9 +894,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eProxEncoder, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eProxEncoder, true);
             }
         }
         /// <summary>
@@ -922,9 +904,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eIClassEncoder, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eIClassEncoder, true);
             }
         }
 
@@ -935,9 +915,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eLaserEngraver, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eLaserEngraver, true);
             }
         }
         /// <summary>
@@ -947,9 +925,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eLaserEncoder, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eLaserEncoder, true);
             }
         }
 
@@ -960,9 +936,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eBarcodeReader, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eBarcodeReader, true);
             }
         }
 
@@ -973,9 +947,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.eDualOutputHopper, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.eDualOutputHopper, true);
             }
         }
 
@@ -986,9 +958,7 @@ namespace Garderio.PrinterSDK
         {
             get
             {
-                bool bCapability = false;
-                bCapability = this.GetDeviceCapabilities(DEVICE_CAPS.e600DPIHead, true);
-                return bCapability;
+                return this.GetDeviceCapabilities(DEVICE_CAPS.e600DPIHead, true);
             }
         }
 
@@ -1124,13 +1094,11 @@ namespace Garderio.PrinterSDK
             {
                 string strSN = null;
                 byte[] data;
-                uint t = 0;
-                data = PrinterHelper.GetPrinterDataByteArray(this.m_printerName, "SerialNumber", true, true, ref t);
+                uint uiCount = 0;
+                data = PrinterHelper.GetPrinterDataByteArray(this.m_printerName, "SerialNumber", true, true, ref uiCount);
                 if(data != null)
                 {
-                    string Temp = Encoding.ASCII.GetString(data);
-                    char[] c = new char[1];
-                    strSN = Temp.Trim(c);
+                    strSN = Encoding.ASCII.GetString(data).Trim('\0');
                 }
                 if(strSN == null || strSN.Length == 0)
                 {

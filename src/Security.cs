@@ -60,7 +60,6 @@ namespace Garderio.PrinterSDK
                 nSigValue = charSerialNumber[0] - 'A';
                 try
                 {
-                    charSerialNumber[0] = (byte)'0';
                     sSerialNumber = sSerialNumber.Substring(1);
                     nullSerialNumber = Convert.ToUInt64(sSerialNumber);
                     nSerialNumber = (int)nullSerialNumber;
@@ -192,9 +191,7 @@ namespace Garderio.PrinterSDK
             int month = (nUpper16 >> 4) & 0x1f;
             month += 2004;
             int year = (nUpper16 >> 9) & 0x1f;
-            char[] charBuf = new char[256];
-            charBuf[0] = Convert.ToChar('A' + sigid);
-            string serialnumber = new string(charBuf[0],1);
+            string serialnumber = new string(Convert.ToChar('A' + sigid), 1);
             serialnumber += nserialnumber.ToString();
             serialNumber = serialnumber;
             string decodeDate = month.ToString() + "." + day.ToString() + "." + year.ToString() + "." + hour.ToString();		
