@@ -276,10 +276,10 @@ namespace Garderio.PrinterSDK
                 hPrinter = PrinterHelper.OpenPrinterHandle(this.m_printerName);
                 devmode = devmodeClass.GetDefaultDevmode(hPrinter);
                 // The bytes are copied into unmanaged memory so the native driver can read and
-                // change the device mode in place through lock1.
-                IntPtr x1 = System.Runtime.InteropServices.Marshal.AllocHGlobal(devmode.Length);
-                IntPtr lock1 = GlobalLock(x1);
-                System.Runtime.InteropServices.Marshal.Copy(devmode, 0, lock1, devmode.Length);
+                // change the device mode in place through pDevmode.
+                IntPtr hDevmode = System.Runtime.InteropServices.Marshal.AllocHGlobal(devmode.Length);
+                IntPtr pDevmode = GlobalLock(hDevmode);
+                System.Runtime.InteropServices.Marshal.Copy(devmode, 0, pDevmode, devmode.Length);
 
                 //Constructs driver interface function's prototype.
                 DriverInterfaceAutoRibbonSelect autoRibbonSelect = (DriverInterfaceAutoRibbonSelect)Marshal.GetDelegateForFunctionPointer(m_fpnInterface, typeof(DriverInterfaceAutoRibbonSelect));
@@ -291,13 +291,13 @@ namespace Garderio.PrinterSDK
 
 
                 //Calling driver interface function.
-                int ret = autoRibbonSelect(functionName, ref pbstrReturn, bstrPrinterName, ref hPrinter, lock1);
+                int ret = autoRibbonSelect(functionName, ref pbstrReturn, bstrPrinterName, ref hPrinter, pDevmode);
                 //Copies modified devmode.
                 if (ret == 0)
                 {
-                    // The driver's edits are in the block at lock1, so that block is what gets
+                    // The driver's edits are in the block at pDevmode, so that block is what gets
                     // stored as the printer default.
-                    devmodeClass.SetPrinterDefaultDevMode(hPrinter, ref lock1);
+                    devmodeClass.SetPrinterDefaultDevMode(hPrinter, ref pDevmode);
                 }
                 else
                 {
@@ -305,8 +305,8 @@ namespace Garderio.PrinterSDK
                 }
                 // Unlocking and closing happen on both outcomes, so a failed ribbon selection
                 // still releases the printer handle.
-                GlobalUnlock(x1);
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(x1);
+                GlobalUnlock(hDevmode);
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(hDevmode);
                 Marshal.FreeBSTR(functionName);
                 Marshal.FreeBSTR(bstrPrinterName);
                 Marshal.FreeBSTR(pbstrReturn);
@@ -364,13 +364,13 @@ namespace Garderio.PrinterSDK
             if (Initialize())
             {
                 //Converts device mode to array of bytes.
-                IntPtr x1 = GlobalLock(pdm);
+                IntPtr pDevmode = GlobalLock(pdm);
                 // The fixed header is read first, only to learn dmSize and dmDriverExtra.
-                DEVMODE devmodeStr = (DEVMODE)System.Runtime.InteropServices.Marshal.PtrToStructure(x1, typeof(DEVMODE));
+                DEVMODE devmodeStr = (DEVMODE)System.Runtime.InteropServices.Marshal.PtrToStructure(pDevmode, typeof(DEVMODE));
                 // For example, a dmSize of 220 and a dmDriverExtra of 1000 give a 1220-byte array
                 // covering the public part and the driver data.
                 Byte[] devmode = new Byte[devmodeStr.dmSize + devmodeStr.dmDriverExtra];
-                System.Runtime.InteropServices.Marshal.Copy(x1, devmode, 0, devmode.Length);
+                System.Runtime.InteropServices.Marshal.Copy(pDevmode, devmode, 0, devmode.Length);
                
                 //Constructs driver interface function's prototype.
                 DriverInterfaceDevmodeToXML devmodeToXML = (DriverInterfaceDevmodeToXML)Marshal.GetDelegateForFunctionPointer(m_fpnInterface, typeof(DriverInterfaceDevmodeToXML));
@@ -382,7 +382,7 @@ namespace Garderio.PrinterSDK
                 IntPtr pbstrXMLLocal = Marshal.StringToBSTR(pbstrXML);
 
                 //Calling driver interface function.
-                int ret = devmodeToXML(functionName, ref pbstrReturn, bstrPrinterName, ref pbstrXMLLocal, x1);
+                int ret = devmodeToXML(functionName, ref pbstrReturn, bstrPrinterName, ref pbstrXMLLocal, pDevmode);
 
                 // The handle is unlocked before ret is checked, so both the success and failure
                 // paths leave the lock count balanced.
@@ -444,7 +444,7 @@ namespace Garderio.PrinterSDK
                 // Locking turns the global memory handle into the pointer that the driver fills
                 // with the settings parsed from the XML. hDevmode therefore has to be a global
                 // memory handle big enough for the driver's device mode.
-                IntPtr lock1 = GlobalLock(hDevmode);
+                IntPtr pDevmode = GlobalLock(hDevmode);
              
                 //Constructs driver interface function's prototype.
                 IntPtr functionName = Marshal.StringToBSTR(CPrinterDriverInterface.FSDK_DI_XML_TO_DEVMODE);
@@ -456,7 +456,7 @@ namespace Garderio.PrinterSDK
                 DriverInterfaceXMLToDevmode xmlToDevmode = (DriverInterfaceXMLToDevmode)Marshal.GetDelegateForFunctionPointer(m_fpnInterface, typeof(DriverInterfaceXMLToDevmode));
 
                 //Calling driver interface function.
-                int ret = xmlToDevmode(functionName, ref pbstrReturn, bstrPrinterName, pbstrXML, lock1);
+                int ret = xmlToDevmode(functionName, ref pbstrReturn, bstrPrinterName, pbstrXML, pDevmode);
 
                 // The handle is unlocked before the result is checked, so the pointer is released
                 // on both outcomes.

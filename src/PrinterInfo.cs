@@ -13,7 +13,7 @@ namespace Garderio.PrinterSDK
     public class PrinterInfo : PrinterBase
     {
         #region Private-Variables
-        private CPrinterDriverInterface m_pObj;        // Object to print drivers
+        private CPrinterDriverInterface m_pDriverInterface;        // Object to print drivers
         private bool     m_bDeleteCache;        // default delete for temporary printdocument
         enum DEVICE_CAPS
         {
@@ -61,7 +61,7 @@ namespace Garderio.PrinterSDK
         public PrinterInfo(string printerName)
             : base(printerName)
         {
-            this.m_pObj=null;
+            this.m_pDriverInterface=null;
             this.m_bDeleteCache=true;// default delete for temporary printdocument
         }
         #endregion
@@ -72,9 +72,9 @@ namespace Garderio.PrinterSDK
         /// </summary>
         private void CreateDriverInterface()
         {
-            if (this.m_pObj==null)
+            if (this.m_pDriverInterface==null)
             {
-                this.m_pObj=new CPrinterDriverInterface(this.m_printerName);
+                this.m_pDriverInterface=new CPrinterDriverInterface(this.m_printerName);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Garderio.PrinterSDK
         public void AutoRibbonSelect()
         {
             this.CreateDriverInterface();
-            this.m_pObj.AutoRibbonSelect();
+            this.m_pDriverInterface.AutoRibbonSelect();
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace Garderio.PrinterSDK
         public void DevmodeToXML(String strFileName, IntPtr hDevmode)
         {
             this.CreateDriverInterface();
-            this.m_pObj.DevmodeToXML(strFileName, hDevmode);
+            this.m_pDriverInterface.DevmodeToXML(strFileName, hDevmode);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace Garderio.PrinterSDK
         {
             bool bReturn;
             this.CreateDriverInterface();
-            bReturn = this.m_pObj.DevmodeToXMLEx(ref strXML, hDevmode);
+            bReturn = this.m_pDriverInterface.DevmodeToXMLEx(ref strXML, hDevmode);
             return bReturn;
         }
 
@@ -410,7 +410,7 @@ namespace Garderio.PrinterSDK
         {
             byte[] retBuffer=null;
             this.CreateDriverInterface();
-            retBuffer = this.m_pObj.PassthroughAPDU(sendBuffer, false);
+            retBuffer = this.m_pDriverInterface.PassthroughAPDU(sendBuffer, false);
             return retBuffer;
         }
 
@@ -524,7 +524,7 @@ namespace Garderio.PrinterSDK
 
 
             this.CreateDriverInterface();
-            retBuffer = this.m_pObj.PassthroughAPDU(iapdu_command, true);
+            retBuffer = this.m_pDriverInterface.PassthroughAPDU(iapdu_command, true);
             return retBuffer;
 
         }
@@ -568,7 +568,7 @@ namespace Garderio.PrinterSDK
             Marshal.FreeHGlobal(buf);
 
             this.CreateDriverInterface();
-            this.m_pObj.PassthroughAPDU(iapdu_command,true);
+            this.m_pDriverInterface.PassthroughAPDU(iapdu_command,true);
 
 
         }
@@ -621,7 +621,7 @@ namespace Garderio.PrinterSDK
         {
             bool bReturn;
             this.CreateDriverInterface();
-            bReturn = this.m_pObj.XMLToDevmode(strFileName, hDevmode);
+            bReturn = this.m_pDriverInterface.XMLToDevmode(strFileName, hDevmode);
 
             return bReturn;
         }
@@ -635,7 +635,7 @@ namespace Garderio.PrinterSDK
         {
             bool bReturn;
             this.CreateDriverInterface();
-            bReturn = this.m_pObj.XMLToDevmodeEx(strXML, hDevmode);
+            bReturn = this.m_pDriverInterface.XMLToDevmodeEx(strXML, hDevmode);
 
             return bReturn;
         }

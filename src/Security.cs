@@ -45,7 +45,7 @@ namespace Garderio.PrinterSDK
             PrinterInfo prnInfo = new PrinterInfo(m_printerName);
             string sSerialNumber;
             int nSerialNumber = 0;
-            UInt64 nullSerialNumber;
+            UInt64 ullSerialNumber;
             int nSigValue;
 
             sSerialNumber = prnInfo.SerialNumber;
@@ -61,8 +61,8 @@ namespace Garderio.PrinterSDK
                 try
                 {
                     sSerialNumber = sSerialNumber.Substring(1);
-                    nullSerialNumber = Convert.ToUInt64(sSerialNumber);
-                    nSerialNumber = (int)nullSerialNumber;
+                    ullSerialNumber = Convert.ToUInt64(sSerialNumber);
+                    nSerialNumber = (int)ullSerialNumber;
                 }
                 catch (FormatException)
                 {
@@ -187,14 +187,14 @@ namespace Garderio.PrinterSDK
             int nserialnumber = nLower32 & 0x00ffffff;
             int hour = (nLower32 >> 24) & 0x1f;
             int sigid = (nLower32 >> 29) & 3;
-            int day = nUpper16 & 0x000f;
-            int month = (nUpper16 >> 4) & 0x1f;
-            month += 2004;
-            int year = (nUpper16 >> 9) & 0x1f;
+            int month = nUpper16 & 0x000f;
+            int year = (nUpper16 >> 4) & 0x1f;
+            year += 2004;
+            int day = (nUpper16 >> 9) & 0x1f;
             string serialnumber = new string(Convert.ToChar('A' + sigid), 1);
             serialnumber += nserialnumber.ToString();
             serialNumber = serialnumber;
-            string decodeDate = month.ToString() + "." + day.ToString() + "." + year.ToString() + "." + hour.ToString();		
+            string decodeDate = year.ToString() + "." + month.ToString() + "." + day.ToString() + "." + hour.ToString();		
             dealerID = "N/A";
             string[] sParsedDate = decodeDate.Split(new char[] { '.' });
             timeEncoded = DateTime.Parse(String.Format("{0}/{1}/{2}", sParsedDate[1], sParsedDate[2], sParsedDate[0])).AddHours(double.Parse(sParsedDate[3]));
