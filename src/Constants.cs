@@ -1,6 +1,3 @@
-using System.Linq;
-using System.Text;
-
 namespace Garderio.PrinterSDK
 {
    enum FSDK_SIMULATEBUTTONPRESS

@@ -5,11 +5,6 @@
  * when that code is built. Several keys share the same text, so a string value alone does not
  * always show which constant produced it.
  */
-using System;
-using System.IO.Ports;
-using System.Drawing.Imaging;
-using System.Drawing.Printing;
-using System.Xml.Serialization;
 
 namespace Garderio.PrinterSDK
 {

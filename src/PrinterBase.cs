@@ -2,7 +2,6 @@
  * The common base of the classes that talk to one named printer: it keeps the printer's name, and
  * it gives the last Win32 error of the calling thread to code that has just called the system.
  */
-using System;
 using System.Runtime.InteropServices;
 
 namespace Garderio.PrinterSDK

@@ -1,11 +1,8 @@
 namespace Garderio.PrinterSDK
 {
     using System;
-    using System.Collections.Generic;
     using System.Text;
-    using System.Drawing.Printing;
     using System.Runtime.InteropServices;
-    using System.Reflection;
 
     /// <summary>
     /// PrinterInfo primarily provides access to printer query capabilities and driver passthrough method.
