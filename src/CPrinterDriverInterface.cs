@@ -570,10 +570,9 @@ namespace Garderio.PrinterSDK
         /// <returns>EX response</returns>
         internal byte[] PassthroughEx(byte[] utilityCommand)
         {
-            byte[] ret = null;
             // This always sends the command with the APDU sub-message name, so the reply and the
             // null-on-failure behaviour match PassthroughAPDU with true.
-            ret = PassthroughAPDU(utilityCommand, true);
+            byte[] ret = PassthroughAPDU(utilityCommand, true);
 
             return ret;
         }
